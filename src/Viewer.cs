@@ -58,7 +58,7 @@ namespace SampleViewer
             // TickCount is in milliseconds. For example, 600 frames over 10000 ms gives 0.06 ×
             // 1000 = 60. A zero elapsed time yields infinity or NaN.
             System.Diagnostics.Trace.WriteLine("Frames/second: " +
-                (float)frames / (float)(finish - start) * 1000.0f);
+                (float)frames / (finish - start) * 1000.0f);
             return 0;
         }
 
